@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CollisionDetectorCS : MonoBehaviour {
+
+	public float MaxCarHitValue;
+	public float CarHitValue;
+}
