@@ -56,9 +56,13 @@ namespace GoogleMobileAds.Api
 		}
 	}
 
+	/// <summary>
+	/// Shows once for each load.
+	/// </summary>
 	public class InterstitialAd
 	{
 		readonly string adUnitId;
+		bool loaded;
 
 		public InterstitialAd(string adUnitId)
 		{
@@ -68,10 +72,14 @@ namespace GoogleMobileAds.Api
 		public void LoadAd(AdRequest request)
 		{
 			Console.WriteLine("AdMob: load interstitial " + adUnitId);
+			loaded = true;
 		}
 
 		public void Show()
 		{
+			if (!loaded)
+				return;
+			loaded = false;
 			Console.WriteLine("AdMob: show interstitial");
 		}
 	}

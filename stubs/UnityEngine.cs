@@ -307,6 +307,11 @@ namespace UnityEngine
 			Engine.invokes.Add(new Engine.Pending { target = this, method = methodName, due = Engine.time + time, frame = Engine.frame });
 		}
 
+		public void CancelInvoke(string methodName)
+		{
+			Engine.invokes.RemoveAll(pending => pending.target == this && pending.method == methodName);
+		}
+
 		public static void print(object message)
 		{
 			Debug.Log(message);

@@ -86,7 +86,7 @@ public class GameTests
 			Wait(0.2f);
 			Assert.True(splash.Bars.activeSelf);
 			Wait(1.1f);
-			Assert.Equal(1f, splash.LoadingImage.fillAmount);
+			Assert.Equal(0.3, splash.LoadingImage.fillAmount, 3);
 			Assert.Equal("Loading", Application.loadedLevelName);
 			Wait(0.3f);
 			Assert.Equal("Menu", Application.loadedLevelName);
@@ -605,6 +605,11 @@ public class GameTests
 		Assert.True(buttons.activeSelf);
 		Engine.Frame(Step);
 		Assert.False(buttons.activeSelf);
+		Escape();
+		Wait(0.5f);
+		Escape();
+		Wait(1);
+		Assert.False(buttons.activeSelf);
 	}
 
 	[Fact]
@@ -652,14 +657,14 @@ public class GameTests
 		Play("Menu");
 		Advertisement.nextResult = ShowResult.Finished;
 		string[] shown = { "Chartboost: show interstitial", "AdMob: show interstitial", "Unity Ads: show video", "Heyzap: show interstitial", "Unity Ads: show video" };
-		for (int turn = 0; turn < 5; turn++)
+		for (int turn = 0; turn < 7; turn++)
 		{
-			Assert.Contains(shown[turn], Output(AdsManager.ShowAd));
-			Assert.Equal(turn + 1, PlayerPrefs.GetInt("AD_TO_SHOW", 0));
+			Assert.Contains(shown[turn % 5], Output(AdsManager.ShowAd));
+			Assert.Equal(turn % 5 + 1, PlayerPrefs.GetInt("AD_TO_SHOW", 0));
 		}
 		AdsManager.isEnabled = false;
 		Assert.Equal("", Output(AdsManager.ShowAd));
-		Assert.Equal(5, PlayerPrefs.GetInt("AD_TO_SHOW", 0));
+		Assert.Equal(2, PlayerPrefs.GetInt("AD_TO_SHOW", 0));
 	}
 
 	[Fact]

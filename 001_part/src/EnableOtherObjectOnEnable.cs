@@ -22,6 +22,7 @@ public class EnableOtherObjectOnEnable : MonoBehaviour
 
 	void OnDisable()
 	{
+		CancelInvoke("EnObject");
 		Invoke("DisObject", 0);
 	}
 

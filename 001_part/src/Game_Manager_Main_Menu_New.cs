@@ -407,6 +407,7 @@ public class Game_Manager_Main_Menu_New : MonoBehaviour {
 		MainObjects.SetActive(false);
 		ShopObjects.SetActive(false);
 		QuitObjects.SetActive(true);
+		if (CR != null)
 		CR.CanTouch=false;
 	}
 

@@ -37,8 +37,7 @@ public class loading2 : MonoBehaviour {
 		if (loading_obj != null) {
 			if (!loading_obj.isDone) {
                 print(loading_obj.progress * 100);
-				// Scaling by 10 fills the image fully once progress reaches 0.1.
-				LoadingImage.fillAmount = loading_obj.progress * 10;
+				LoadingImage.fillAmount = loading_obj.progress;
 			}
 			else {
 				// Clearing the operation stops further progress updates once the scene is loaded.

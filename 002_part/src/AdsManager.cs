@@ -81,6 +81,8 @@ public class AdsManager
                     break;
                 case 1:
                     ShowInterstitial();
+                    // An interstitial shows once, so the next AdMob turn needs a new one.
+                    GetInstance().RequestInterstitial();
                     break;
                 case 2:
                     if (Advertisement.IsReady("video"))
