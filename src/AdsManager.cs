@@ -21,7 +21,7 @@ public class AdsManager
 
     public static BannerView bannerView;
     public static InterstitialAd interstitial;
-    private static int Rnd = -1;
+    private static int adToShow = -1;
 
     public AdsManager()
     {
@@ -47,14 +47,14 @@ public class AdsManager
         // can be repeated later.
         if (isInit) return;
 
-        Rnd = PlayerPrefs.GetInt("AD_TO_SHOW", -1);
+        adToShow = PlayerPrefs.GetInt("AD_TO_SHOW", -1);
 
         if (isEnabled)
         {
             RequestBanner();
             RequestInterstitial();
             HeyzapAds.Start("YOUR_HEYZAP_PUBLISHER_ID", 0);
-            Rnd = PlayerPrefs.GetInt("AD_TO_SHOW", -1);
+            adToShow = PlayerPrefs.GetInt("AD_TO_SHOW", -1);
             Chartboost.cacheInterstitial(CBLocation.Default);
 
             isInit = true;
@@ -69,11 +69,11 @@ public class AdsManager
             // Turns above 4 wrap to 0, so the rotation is 0..4. A stored 4 shows a Unity video and
             // saves 5, and the next call shows Chartboost at 0. The default of -1 matches no case,
             // so the first call shows nothing and only advances to 0.
-            if (Rnd > 4)
+            if (adToShow > 4)
             {
-                Rnd = 0;
+                adToShow = 0;
             }
-            switch (Rnd)
+            switch (adToShow)
             {
                 case 4:
                     Advertisement.Show("video");
@@ -101,12 +101,12 @@ public class AdsManager
 
             }
 
-            Debug.Log(Rnd + "Ad Called");
+            Debug.Log(adToShow + "Ad Called");
             // Saving the next turn lets the rotation carry on from the same place in the next
             // session.
-            Rnd++;
+            adToShow++;
 
-            PlayerPrefs.SetInt("AD_TO_SHOW", Rnd);
+            PlayerPrefs.SetInt("AD_TO_SHOW", adToShow);
             PlayerPrefs.Save();
         }
 
