@@ -378,9 +378,9 @@ public class Game_Manager_Main_Menu_New : MonoBehaviour {
 	public void ShowShop()
 	{
 		// The shop opens 0.1 seconds late, and camera touch is turned on only while it shows.
-		Invoke("Sp",0.1f);
+		Invoke("ShowShopObjects",0.1f);
 	}
-	void Sp()
+	void ShowShopObjects()
 	{
 			Main_Objects = false;
 			Shop_Objects = true;
