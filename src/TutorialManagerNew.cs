@@ -47,7 +47,7 @@ public class TutorialManagerNew : MonoBehaviour {
 			if(!loading_obj.isDone)
 			{
 				// Progress 0.45 shows as "45%".
-				LoadingText.text = ""+(int)((loading_obj.progress*100)) +"%";
+				LoadingText.text = ""+(int)(loading_obj.progress*100) +"%";
 			}
 			else
 			{
